@@ -30,6 +30,7 @@ namespace KillerNetworkManager_Statistics
 
         public void CleanUp()
         {
+            AnalyticsHelper.Cleanup(); // Closes the Database connection
         }
 
         public void Initialize(IKillerNetworkService IkillerNetworkService)

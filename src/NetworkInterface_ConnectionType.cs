@@ -1,0 +1,9 @@
+namespace KillerNetworkManager_Statistics
+{
+    public enum NetworkInterface_ConnectionType
+    {
+        UNKNOWN,
+        WIFI,
+        ETHERNET
+    }
+}
