@@ -104,7 +104,11 @@ namespace Statistics.Tests
                 Row("old.exe", "Games", 60, 3000000, 3000000, "Home", 50, 2, today.AddDays(-8), today.AddDays(-6)));
             string day = today.ToShortDateString() + "|", yesterday = today.AddDays(-1).ToShortDateString() + "|", sixDaysAgo = today.AddDays(-6).ToShortDateString() + "|";
             ComboBox picker = Find<ComboBox>(addIn, "comboBoxNetworkCategory");
-            Func<int[], string[]> days = indexes => Array.ConvertAll(indexes, i => Rows(addIn, "listViewBandwidth7Days")[i]);
+            Func<int[], string[]> days = indexes =>
+            {
+                string[] rows = Rows(addIn, "listViewBandwidth7Days");
+                return Array.ConvertAll(indexes, i => rows[i]);
+            };
             Assert.Equal(7, Rows(addIn, "listViewBandwidth7Days").Length);
             Assert.Equal(new[] { day + "4|21", yesterday + "2|10", sixDaysAgo + "1|1" }, days(new[] { 0, 1, 6 }));
             picker.SelectedItem = "Wi-Fi";
