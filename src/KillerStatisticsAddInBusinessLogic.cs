@@ -61,7 +61,7 @@ namespace KillerNetworkManager_Statistics
 
         /// <summary>
         /// Searches up to three levels under the key for any "Consent" value equal to CONSENT_YES;
-        /// any exception leaves CONSENT_NO.
+        /// a value that is not a DWORD counts as CONSENT_NO, and any exception leaves CONSENT_NO.
         /// </summary>
         private DCAConsentRegistryValue GetConsentRegistry()
         {
@@ -74,9 +74,9 @@ namespace KillerNetworkManager_Statistics
                 string[] subKeyNames = key.GetSubKeyNames();
                 foreach (string subKeyName in subKeyNames)
                 {
+                    key.Close();
                     key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Intel\SUR\" + subKeyName);
-                    // The cast throws if the value is not a DWORD, which ends the whole search.
-                    tempregval = (int)Microsoft.Win32.Registry.GetValue(key.Name, "Consent", DCAConsentRegistryValue.CONSENT_NO);
+                    tempregval = Microsoft.Win32.Registry.GetValue(key.Name, "Consent", DCAConsentRegistryValue.CONSENT_NO) as int? ?? (int)DCAConsentRegistryValue.CONSENT_NO;
                     if (tempregval == (int)DCAConsentRegistryValue.CONSENT_YES)
                     {
                         consent = DCAConsentRegistryValue.CONSENT_YES;
@@ -86,8 +86,9 @@ namespace KillerNetworkManager_Statistics
                     string[] subKeyNamesSubLevel = key.GetSubKeyNames();
                     foreach (string subKeyNameSubLevel in subKeyNamesSubLevel)
                     {
+                        key.Close();
                         key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Intel\SUR\" + subKeyName + @"\" + subKeyNameSubLevel);
-                        tempregval = (int)Microsoft.Win32.Registry.GetValue(key.Name, "Consent", DCAConsentRegistryValue.CONSENT_NO);
+                        tempregval = Microsoft.Win32.Registry.GetValue(key.Name, "Consent", DCAConsentRegistryValue.CONSENT_NO) as int? ?? (int)DCAConsentRegistryValue.CONSENT_NO;
                         if (tempregval == (int)DCAConsentRegistryValue.CONSENT_YES)
                         {
                             consent = DCAConsentRegistryValue.CONSENT_YES;
@@ -98,8 +99,9 @@ namespace KillerNetworkManager_Statistics
                         string[] subKeyNamesSubLevel3 = key.GetSubKeyNames();
                         foreach (string subKeyNameSubLevel3 in subKeyNamesSubLevel3)
                         {
+                            key.Close();
                             key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Intel\SUR\" + subKeyName + @"\" + subKeyNameSubLevel + @"\" + subKeyNameSubLevel3);
-                            tempregval = (int)Microsoft.Win32.Registry.GetValue(key.Name, "Consent", DCAConsentRegistryValue.CONSENT_NO);
+                            tempregval = Microsoft.Win32.Registry.GetValue(key.Name, "Consent", DCAConsentRegistryValue.CONSENT_NO) as int? ?? (int)DCAConsentRegistryValue.CONSENT_NO;
                             if (tempregval == (int)DCAConsentRegistryValue.CONSENT_YES)
                             {
                                 consent = DCAConsentRegistryValue.CONSENT_YES;
@@ -108,6 +110,7 @@ namespace KillerNetworkManager_Statistics
                         }
                     }
                 }
+                key.Close();
             }
             catch (Exception)
             {
