@@ -58,9 +58,9 @@ namespace KillerNetworkManager_Statistics
         /// Starts every counter at zero and records the first entry through Add, so
         /// ConnectionsTotal is at least 1.
         /// </summary>
-        public AccessPoint(string Str, int Duration, long Band, int WifiScore, NetworkInterface_ConnectionType ConnType)
+        public AccessPoint(string NetworkNameStr, int Duration, long Band, int WifiScore, NetworkInterface_ConnectionType ConnType)
         {
-            NetworkName = Str;
+            NetworkName = NetworkNameStr;
             TimeSpanTotal = new TimeSpan(0, 0, 0);
             ConnectionsTotal = 0;
             ConnectionsWifi = 0;

@@ -43,7 +43,7 @@ namespace KillerNetworkManager_Statistics
         /// <summary>
         /// The first argument is unused; up and down traffic are merged into a single total.
         /// </summary>
-        public void AddConnection(string MacAddressStr, int Duration, long BandwidthUp, long BandwidthDown)
+        public void AddConnection(string AppName, int Duration, long BandwidthUp, long BandwidthDown)
         {
             BandwidthTotalBits += BandwidthUp + BandwidthDown;
             TimeSpanTotal = TimeSpanTotal.Add(new TimeSpan(0, 0, Duration));

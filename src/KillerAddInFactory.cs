@@ -10,7 +10,7 @@ namespace KillerNetworkManager_Statistics
         /// This instance is created eagerly and is the only one Closing closes; CreateInstance
         /// returns separate instances.
         /// </summary>
-        private KillerStatisticsAddIn _KillerNetwork_TestAddIn = new KillerStatisticsAddIn();
+        private KillerStatisticsAddIn _KillerStatisticsAddIn = new KillerStatisticsAddIn();
 
         public string Name
         {
@@ -41,9 +41,9 @@ namespace KillerNetworkManager_Statistics
 
         public void Closing()
         {
-            if (_KillerNetwork_TestAddIn != null)
+            if (_KillerStatisticsAddIn != null)
             {
-                _KillerNetwork_TestAddIn.Close();
+                _KillerStatisticsAddIn.Close();
             }
         }
 

@@ -6,7 +6,7 @@ namespace KillerNetworkManager_Statistics
 {
     public class KillerStatisticsAddInBusinessLogic : IAddInBusinessLogic
     {
-        private bool _bRunninging;
+        private bool _bRunning;
 
         // Defined at Initialize only
         private IKillerNetworkService _IKillerNetworkService;
@@ -40,7 +40,7 @@ namespace KillerNetworkManager_Statistics
 
         public void Run(bool bRun)
         {
-            _bRunninging = bRun;
+            _bRunning = bRun;
 
             // The database must be open before Update, because UpdateAppData returns -1 without
             // reading anything when analytics is null.

@@ -31,7 +31,7 @@ namespace KillerNetworkManager_Statistics
 
     public class ETW_EventSourceUserExperienceData_Statistics : ETW_EventSourceUserExperienceDataHelper
     {
-        private ETW_EventSourceUserExperienceData_Statistics() : base(_aPP_ETW_EventSourceUserExperienceData, typeof(ETW_EventSourceUserExperienceData_Statistics).Assembly.GetName().Version.ToString())
+        private ETW_EventSourceUserExperienceData_Statistics() : base(_STATISTICS_ETW_EventSourceUserExperienceData, typeof(ETW_EventSourceUserExperienceData_Statistics).Assembly.GetName().Version.ToString())
         {
         }
 
@@ -56,7 +56,7 @@ namespace KillerNetworkManager_Statistics
         /// A static initializer runs before Default first builds the helper, so the event source
         /// exists when it is passed to the base constructor.
         /// </summary>
-        private static STATISTICS_ETW_EventSourceUserExperienceData _aPP_ETW_EventSourceUserExperienceData = new STATISTICS_ETW_EventSourceUserExperienceData();
+        private static STATISTICS_ETW_EventSourceUserExperienceData _STATISTICS_ETW_EventSourceUserExperienceData = new STATISTICS_ETW_EventSourceUserExperienceData();
         private static ETW_EventSourceUserExperienceData_Statistics _this = null;
     }
 
