@@ -31,8 +31,7 @@ namespace KillerNetworkManager_Statistics
             get
             {
                 // Truncates to one decimal place, e.g. 2579 MB gives 2.5 GB rather than 2.6.
-                double dDown = (Math.Truncate(BandwidthTotalMB / 1000.0 * 10) / 10.0);
-                return dDown;
+                return Math.Truncate(BandwidthTotalMB / 1000.0 * 10) / 10.0;
             }
         }
         public int AvgWifiScore

@@ -34,16 +34,15 @@ namespace KillerNetworkManager_Statistics
         public void Add(NetworkInterface_ConnectionType ConnType, long BandwidthUp, long BandwidthDown, DateTime TimeStart, DateTime TimeEnd)
         {
             int StartIndex = -1;
-            DateTime DTNow = DateTime.Today;
-            DTNow = DTNow.ToUniversalTime();
+            DateTime DTNow = DateTime.Today.ToUniversalTime();
             // Age in whole days of the start date, e.g. started yesterday gives 1, which is the
             // array index.
-            StartIndex = (int) DTNow.Subtract(TimeStart.Date.ToUniversalTime()).Days;
+            StartIndex = DTNow.Subtract(TimeStart.Date.ToUniversalTime()).Days;
             // Bandwidth can span multiple dates so split them up to the array's daily entries for 1st 7 days
             if (TimeEnd.Date > TimeStart.Date && DateTime.Today.Date.Subtract(TimeEnd.Date).Days < 7)
             {
                 // Current network connection spans multiple dates if this is true
-                int TotalDays = (int) TimeEnd.Date.Subtract(TimeStart.Date).Days + 1;
+                int TotalDays = TimeEnd.Date.Subtract(TimeStart.Date).Days + 1;
 
                 // Walks forward from the start day, so the index falls by one per day; days older
                 // than six or in the future are dropped.
@@ -53,9 +52,7 @@ namespace KillerNetworkManager_Statistics
                     {
                         // Integer division spreads traffic evenly and loses the remainder, e.g. 10
                         // over 3 days adds 3 to each day.
-                        long tempD = BandwidthDown / TotalDays;
-                        long tempU = BandwidthUp / TotalDays;
-                        AddBandwidthToConnType(ConnType, StartIndex - i, tempU, tempD);
+                        AddBandwidthToConnType(ConnType, StartIndex - i, BandwidthUp / TotalDays, BandwidthDown / TotalDays);
                     }
                 }
             }

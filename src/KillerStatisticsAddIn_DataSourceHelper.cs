@@ -191,13 +191,12 @@ namespace KillerNetworkManager_Statistics
         private void AddAppConnection(string AppName, string Desc, CategoryID Category, int Duration, long BandwidthUp, long BandwidthDown)
         {
             AppData appDataEntry = null;
-            List<AppData> list = _AppDataList;
             // Matching is by exact, case-sensitive name and is a linear search for each entry.
-            appDataEntry = list.FirstOrDefault(x => x.Name == AppName);
+            appDataEntry = _AppDataList.FirstOrDefault(x => x.Name == AppName);
             if (appDataEntry == null)
             {
                 appDataEntry = new AppData(AppName, Desc, Category, Duration, BandwidthUp, BandwidthDown);
-                list.Add(appDataEntry);
+                _AppDataList.Add(appDataEntry);
             }
             else
             {
